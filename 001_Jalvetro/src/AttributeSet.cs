@@ -9,7 +9,7 @@ namespace Jalvetro {
 		string iD=null;
 		int floatSize=0;
 
-		public AttributeSet(VAttType[] types){
+		public AttributeSet(params VAttType[] types){
 			attList=new VAttType[types.Length];
 			for(int i=0;i<types.Length;i++) attList[i] = types[i];
 		}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Sce.PlayStation.Core.Graphics;
+using Sce.PlayStation.Core;
 namespace Jalvetro {
 	public static class Drawer {
 		/// <summary>

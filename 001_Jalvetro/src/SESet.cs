@@ -85,7 +85,7 @@ namespace Jalvetro
 			return true;
 		}
 		
-		public static void Play(int iD, float volume)
+		public static void Play(int iD, float volume = 1.0f)
 		{
 			if (sounds.ContainsKey(iD)) {
 				SEPlayer sePlayer = new SEPlayer(sounds[iD]);

@@ -279,7 +279,7 @@ namespace Jalvetro{
 		                    float newWidth, float newHeight, 
 		                    float newU0, float newV0, 
 		                    float newUWidth, float newVHeight, 
-		                    float newR, float newG, float newB, float newA) {
+		                    float newR = 1.0f, float newG = 1.0f, float newB = 1.0f, float newA = 1.0f) {
 			AddQuad(newX0,newY0,newZ0,
 			        newX0+newWidth,newY0,newZ0,
 			        newX0+newWidth,newY0+newHeight,newZ0,

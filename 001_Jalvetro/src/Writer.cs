@@ -113,8 +113,8 @@ namespace Jalvetro{
 		
 		public void AddLine(string line, float x0, float y0, float z0, 
 		                    float chWidth, float chHeight, float intervalX,
-		                    AlignH alignH, AlignV alignV, bool italic,
-		                    float newR, float newG, float newB, float newA) {
+		                    AlignH alignH = AlignH.Left, AlignV alignV = AlignV.Top, bool italic = false,
+		                    float newR = 1.0f, float newG = 1.0f, float newB = 1.0f, float newA = 1.0f) {
 			float infoX = x0;
 			float infoY = y0;
 			

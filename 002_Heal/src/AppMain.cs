@@ -73,7 +73,7 @@ namespace Heal
         Debug.FCount.AddFrameCount();
 
         // ゲームの処理を呼びだし、状況に応じて出力を帰す
-        if(root.Update(ref targetChanged, ref restart, deltaTime * 0.001f))
+        if(root.Update(out targetChanged, out restart, deltaTime * 0.001f))
         {
           done = true;
           break;

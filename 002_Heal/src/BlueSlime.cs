@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Jalvetro;
+using Random = Jalvetro.Random;
 
 namespace Heal
 {

@@ -92,14 +92,14 @@ namespace Heal
 						if (SkillDB.Params[skill].SubTarget == 1)
 						{
 							combatData.SkillSelectPhase = 1;//詠唱対象選択フェイズへ
-							Jalvetro.SESet.Play((int)SEType.Select, 1f);
+							Jalvetro.SESet.Play((int)SEType.SelectTarget, 1f);
 						}
 						else if(SkillDB.Params[skill].SubTarget == 2)
 						{
 							combatData.SkillSelectPhase = 2;//錬成選択フェイズへ
-							questData.ActionView.Show(false);
+							questData.ActionView.SetShow(false);
 							questData.CraftView.SetShow(true);
-							Jalvetro.SESet.Play((int)SEType.Select, 1f);
+							Jalvetro.SESet.Play((int)SEType.SelectTarget, 1f);
 						}
 						else
 						{
@@ -118,7 +118,7 @@ namespace Heal
 							if (ItemDB.Params[itemType].SubTarget)
 							{
 								combatData.SkillSelectPhase = 1;//詠唱対象選択フェイズへ
-								Jalvetro.SESet.Play((int)SEType.Select, 1f);
+								Jalvetro.SESet.Play((int)SEType.SelectTarget, 1f);
 							}
 							else
 							{
@@ -224,7 +224,7 @@ namespace Heal
 				else if (Input.GetCancelTrig())
 				{
 					//ターゲット選択フェイズへ戻る
-					questData.ActionView.Show(true);
+					questData.ActionView.SetShow(true);
 					questData.CraftView.SetShow(false);
 					combatData.SkillSelectPhase = 0;
 				}
@@ -236,12 +236,12 @@ namespace Heal
 				// L and R can both fire on one frame; the two wraps below keep TargetFile within 0
 				// to FileCount - 1. For example, with 4 files, -1 becomes 3.
 				world.TargetFile--;
-				Jalvetro.SESet.Play((int)SEType.Roulette, 1f);
+				Jalvetro.SESet.Play((int)SEType.CursorMove, 1f);
 			}
 			if (Input.GetTrig(JoyPad.ButtonType.R))
 			{
 				world.TargetFile++;
-				Jalvetro.SESet.Play((int)SEType.Roulette, 1f);
+				Jalvetro.SESet.Play((int)SEType.CursorMove, 1f);
 			}
 			if (world.TargetFile > RankFile.FileCount - 1) world.TargetFile = 0;
 			if (world.TargetFile < 0) world.TargetFile = RankFile.FileCount - 1;

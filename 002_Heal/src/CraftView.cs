@@ -90,7 +90,7 @@ namespace Heal
 			{
 				if(cursorY > cursorMaxOnLastPage) cursorY = cursorMaxOnLastPage;
 			}
-			Jalvetro.SESet.Play(Sound.Cursor, 1.0f);
+			Jalvetro.SESet.Play((int)SEType.CursorMove, 1.0f);
 		}
 		
 		// ページを選択するメソッド
@@ -105,7 +105,7 @@ namespace Heal
 			{
 				if(cursorY > cursorMaxOnLastPage) cursorY = cursorMaxOnLastPage;
 			}
-			Jalvetro.SESet.Play(Sound.Cursor, 1.0f);
+			Jalvetro.SESet.Play((int)SEType.CursorMove, 1.0f);
 		}
 		
 		// Heal側からこのメソッドで
@@ -184,8 +184,8 @@ namespace Heal
 						tpColor = 0.5f;// アイテムに足りない材料があったら色を暗く
 					}
 					writerRef.AddLine(name, x, y, 0.5f, 20,20,20,
-					                  Jalvetro.AlignH.L,
-			 	                      Jalvetro.AlignV.T,
+					                  Jalvetro.AlignH.Left,
+			 	                      Jalvetro.AlignV.Top,
 			 	                      false,
 					                  tpColor,tpColor,tpColor, 1.0f);
 
@@ -263,8 +263,8 @@ namespace Heal
 							num++;
 							
 							writerBRef.AddLine("x" + jNum, ox + 28.0f, oy + 28.0f, 0.5f, 20,20,20,
-											   Jalvetro.AlignH.R,// R
-											   Jalvetro.AlignV.B,// B
+											   Jalvetro.AlignH.Right,// R
+											   Jalvetro.AlignV.Bottom,// B
 											   false,
 											   1.0f, 1.0f, 1.0f, 1.0f);
 							
@@ -313,8 +313,8 @@ namespace Heal
 			// Shown one-based, e.g. "1/4" for pageIndex 0 of pageIndexMax 3.
 			writerRef.AddLine((pageIndex+1).ToString() + "/" + (pageIndexMax+1).ToString(),
 			                 pX, pY, 0.5f, 20,20,20,
-			                  Jalvetro.AlignH.C,
-			                  Jalvetro.AlignV.B,
+			                  Jalvetro.AlignH.Center,
+			                  Jalvetro.AlignV.Bottom,
 			                  false,
 			                  1.0f,1.0f,1.0f,1.0f);
 			// 左右のカーソル表示
@@ -341,14 +341,14 @@ namespace Heal
 			{
 				writerRef.AddLine(lastText,
 				                 30, 454, 0.5f, 24,24,24,
-				                  Jalvetro.AlignH.L,
-				                  Jalvetro.AlignV.T,
+				                  Jalvetro.AlignH.Left,
+				                  Jalvetro.AlignV.Top,
 				                  false,
 				                  1.0f,1.0f,1.0f,1.0f);
 				writerRef.AddLine(lastTextB,
 				                 30, 454 + 30, 0.5f, 24,24,24,
-				                  Jalvetro.AlignH.L,
-				                  Jalvetro.AlignV.T,
+				                  Jalvetro.AlignH.Left,
+				                  Jalvetro.AlignV.Top,
 				                  false,
 				                  1.0f,1.0f,1.0f,1.0f);
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Jalvetro;
+using Random = Jalvetro.Random;
 
 namespace Heal
 {
@@ -44,6 +45,15 @@ namespace Heal
     public abstract void BeginHit();
 
     public bool CheckRemove(){return RemoveMe;}
+
+    // 画面に写っているかで姿勢計算の有無を切り替える
+    protected void updateVisibility()
+    {
+      float x, y;
+      worldRef.MainCamera.TransWorldPosToScreen(out x, out y, Trans.X, Trans.Y, Trans.Z);
+      // Half a screen of margin keeps a large body posed while its feet are just off screen.
+      UpdatePoseEnable = (x > -480f && x < 1440f && y > -272f && y < 816f);
+    }
 
     public Creature(In3D newParent, World newWorldRef, Model newModelRef, Arma newArma
         , int newSizeW, int newSizeD

@@ -76,7 +76,7 @@ namespace Heal{
 			
 			float px = 0f, py = 0f;
 			// Projects the world position to screen each frame, so the label tracks the camera.
-			worldRef.MainCamera.TransWorldPosToScreen( ref px, ref py, Trans.X, Trans.Y, Trans.Z );
+			worldRef.MainCamera.TransWorldPosToScreen( out px, out py, Trans.X, Trans.Y, Trans.Z );
 			
 			float r, g, b;
 			GetColor( out r, out g, out b );

@@ -139,6 +139,17 @@ namespace Heal {
         DefDecrease,
     }
 
+    /// <summary>
+    /// Values of Holdings.LastMode; the title menu sets only the first three, so Debug is never
+    /// chosen in play.
+    /// </summary>
+    public enum ModeType {
+        Normal,
+        Challenge,
+        Infinite,
+        Debug,
+    }
+
     public enum Permanent {
         DisciplineCost,
         DisciplineTime,

@@ -45,19 +45,19 @@ namespace Heal{
 			//==================================================================
 			//Load
 			//==================================================================
-			Drawer.CreateTex(ref SubFBuffTexID,1024,1024,true);
-			Drawer.CreateFBuff(ref SubFBuffID, SubFBuffTexID);
-			Drawer.LoadTex(ref ToonTexID, "Application/Data/Tex/ToonTex.png", false);
-			Drawer.LoadShader(ref LandShaderID, "Application/shader/Land.cgx");
+			Drawer.CreateTex(out SubFBuffTexID,1024,1024,true);
+			Drawer.CreateFBuff(out SubFBuffID, SubFBuffTexID);
+			Drawer.LoadTex(out ToonTexID, "Application/Data/Tex/ToonTex.png", false);
+			Drawer.LoadShader(out LandShaderID, "Application/shader/Land.cgx");
 			// Collecting after each shader load keeps peak memory low while shaders compile.
 			GC.Collect();
-            Drawer.LoadShader(ref ToonShaderID, "Application/shader/Toon.cgx");
+            Drawer.LoadShader(out ToonShaderID, "Application/shader/Toon.cgx");
 			GC.Collect();
-			Drawer.LoadShader(ref AnimShaderID, "Application/shader/Skin.cgx");
+			Drawer.LoadShader(out AnimShaderID, "Application/shader/Skin.cgx");
 			GC.Collect();
-			Drawer.LoadShader(ref VfxShaderID, "Application/shader/VFX.cgx");
+			Drawer.LoadShader(out VfxShaderID, "Application/shader/VFX.cgx");
 			GC.Collect();
-			Drawer.LoadShader(ref SpriteShaderID, "Application/shader/Sprite.cgx");
+			Drawer.LoadShader(out SpriteShaderID, "Application/shader/Sprite.cgx");
 			GC.Collect();
 			//==================================================================
 

@@ -4,6 +4,7 @@ using Jalvetro;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
+using Random = Jalvetro.Random;
 
 namespace Heal
 {
@@ -41,7 +42,7 @@ namespace Heal
 					worldRef.VFXs.Add( vfx );
 					CreateVFXSpark( tank.Trans.X, tank.Trans.Y, tank.Trans.Z, 1.0f, 0.4f, 0.2f );
 					castCount = 0;
-					SESet.Play( (int)SE.TankExplodeEnemy, 1.0f );
+					SESet.Play( (int)SEType.Explode0, 1.0f );
 				}
 				else
 				{
@@ -49,7 +50,7 @@ namespace Heal
 					dealDamageToTank( atk );
 					CreateVFXImpulse( tank.Trans.X, tank.Trans.Y, tank.Trans.Z );
 					CreateVFXSpark( tank.Trans.X, tank.Trans.Y, tank.Trans.Z, 1.0f, 0.9f, 0.2f );
-					SESet.Play( (int)SE.AttackImp, 1.0f );
+					SESet.Play( (int)SEType.Hit3, 1.0f );
 				}
 			}
 			else
@@ -67,7 +68,7 @@ namespace Heal
 				actionPhase++;
 				actionTime = 0.4f;
 				castCount++;
-				SESet.Play( (int)SE.EnemyCast0, 1.0f );
+				SESet.Play( (int)SEType.Cast, 1.0f );
 			}
 			else if( actionPhase == 1 )
 			{

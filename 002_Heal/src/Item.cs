@@ -7,35 +7,6 @@ using Sce.PlayStation.Core.Graphics;
 
 namespace Heal
 {
-	public enum ItemType
-	{
-		Torch,
-		Torch3,
-		Orb,
-		HealthPotionS,
-		HealthPotionM,
-		HealthPotionL,
-		ManaPotionS,
-		ManaPotionM,
-		ManaPotionL,
-		CurePotion,
-		Bandage,
-		Wall,
-		AnvilWeapon0,
-		AnvilWeapon1,
-		AnvilWeapon2,
-		AnvilShield0,
-		AnvilShield1,
-		AnvilShield2,
-		Leaf,
-		Mushroom,
-		Wood,
-		Cloth,
-		Metal,
-		Oil,
-
-	}
-
 	/// <summary>
 	/// Lookup table from item type to its display name, description and model path, rebuilt by
 	/// Initialize for the chosen language.
@@ -1034,7 +1005,7 @@ namespace Heal
 				if (i == 2 && deleteMode == 2) s = "Your PP and best score will be lost. OK?";
 
 				float b = 1.00f;
-				writerRef.AddLine(s, posX, posY + 50.0f * i, 0.5f, 32.0f, 20.0f, 32.0f, AlignH.Left, AlignV.Middle, false
+				writerRef.AddLine(s, posX, posY + 50.0f * i, 0.5f, 32.0f, 20.0f, 32.0f, AlignH.Left, AlignV.Center, false
 					, b, b, b, alpha);
 
 				if (showing && i == cursorY)
@@ -1062,7 +1033,7 @@ namespace Heal
 				if (i == 0 && Option.Language == Language.Japanese) s = "Japanese";
 
 				float b = 1.00f;
-				writerRef.AddLine(s, posX, posY + 50.0f * i, 0.5f, 32.0f, 20.0f, 32.0f, AlignH.Right, AlignV.Middle, false
+				writerRef.AddLine(s, posX, posY + 50.0f * i, 0.5f, 32.0f, 20.0f, 32.0f, AlignH.Right, AlignV.Center, false
 					, b, b, b, alpha);
 				
 

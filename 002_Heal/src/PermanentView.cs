@@ -68,7 +68,7 @@ namespace Heal
 			if (cursorY<0)	cursorY=itemCountY;
 			if (cursorY>itemCountY)	cursorY=0;
 
-			SESet.Play((int)SE.Statue, 1f);
+			SESet.Play((int)SEType.CursorMove, 1f);
 		}
 		
 		public int GetCurosrY()
@@ -82,7 +82,7 @@ namespace Heal
 		
 		public void Cancel()
 		{
-			SESet.Play((int)SE.Block,1f);
+			SESet.Play((int)SEType.CursorCancel,1f);
 		}
 		
 		public Permanent GetPermanentOnCurosor()
@@ -122,7 +122,7 @@ namespace Heal
 				if (cursorY>cursorMaxOnLastPage) cursorY=cursorMaxOnLastPage;
 			}
 
-			SESet.Play((int)SE.Statue, 1f);
+			SESet.Play((int)SEType.CursorMove, 1f);
 		}
 		public int GetPageIndex()
 		{

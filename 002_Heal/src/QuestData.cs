@@ -7,6 +7,7 @@ namespace Heal
 	public class QuestScene : MainScene
 	{
 		protected QuestData questData;
+		const float SCRN_H = 544.0f;
 		//---------------------------------------------------------------- 生成
 		public static QuestScene CreateQuestScene(GameData gameDataRef, MainData mainDataRef)
 		{

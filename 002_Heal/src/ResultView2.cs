@@ -142,7 +142,7 @@ namespace Heal
 		{
 			
 			
-			writerRef.AddLine( captionText, 480, 186 , 0.5f, 32, captionSize, 32,  AlignH.Center, AlignV.Middle, false, capR, capG, capB, 1.0f ) ;
+			writerRef.AddLine( captionText, 480, 186 , 0.5f, 32, captionSize, 32,  AlignH.Center, AlignV.Center, false, capR, capG, capB, 1.0f ) ;
 			
 			
 			
@@ -151,12 +151,12 @@ namespace Heal
 			if( showAchieve == true )
 			{
 				float a = System.Math.Min(1, achieveAlpha);
-				writerRef.AddLine( achieveTitle, 260, 260, 0.5f, 20, 20, 20, AlignH.Left, AlignV.Middle, false, 1.0f, 1.0f, 1.0f, a ) ;
+				writerRef.AddLine( achieveTitle, 260, 260, 0.5f, 20, 20, 20, AlignH.Left, AlignV.Center, false, 1.0f, 1.0f, 1.0f, a ) ;
 				
 				
 				string str2 = "+" + achieveScore.ToString();
 				float sss = achieveScoreSize;
-				writerRef.AddLine( str2, 690, 260, 0.5f, sss, sss, sss, AlignH.Right, AlignV.Middle, false, 1.0f, 1.0f, 1.0f, a ) ;
+				writerRef.AddLine( str2, 690, 260, 0.5f, sss, sss, sss, AlignH.Right, AlignV.Center, false, 1.0f, 1.0f, 1.0f, a ) ;
 			}
 			
 			

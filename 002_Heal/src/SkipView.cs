@@ -47,7 +47,7 @@ namespace Heal {
 			string line;
 			line = "スキップ";
 			if (Option.Language == Language.English) { line = "Skip"; }
-			writerRef.AddLine(line, x + 24.0f, y, 0.5f, 20.0f, 20.0f, 16.0f, AlignH.Leftward, AlignV.Center, false, 1.0f, 1.0f, 1.0f, this.alpha);
+			writerRef.AddLine(line, x + 24.0f, y, 0.5f, 20.0f, 20.0f, 16.0f, AlignH.Left, AlignV.Center, false, 1.0f, 1.0f, 1.0f, this.alpha);
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace Heal
 				dealDamageToTank( atk );
 				CreateVFXImpulse( tank.Trans.X, tank.Trans.Y, tank.Trans.Z );
 				CreateVFXSpark( tank.Trans.X, tank.Trans.Y, tank.Trans.Z, 1.0f, 0.9f, 0.2f );
-				SESet.Play( (int)SE.AttackEnemy, 1.0f );
+				SESet.Play( (int)SEType.Hit3, 1.0f );
 			}
 			else
 			{

@@ -70,7 +70,7 @@ namespace Heal
 			if (cursorY<0)	cursorY=itemCountY-1;
 			if (cursorY>itemCountY-1)	cursorY=0;
 			
-			SESet.Play((int)SE.Statue, 1f);
+			SESet.Play((int)SEType.CursorMove, 1f);
 		}
 		
 		public int GetCurosrY()
@@ -80,7 +80,7 @@ namespace Heal
 
 		public void SetCurosrY(int src)
 		{
-			cursorY=0;
+			cursorY=src;
 		}
 		
 		public int GetPage()
@@ -94,7 +94,7 @@ namespace Heal
 
 		public void OK()
 		{
-			SESet.Play((int)SE.Shout, 1f);
+			SESet.Play((int)SEType.CursorOK, 1f);
 		}
 
 		public void UpdateSprite(Spriter spriterRef, Writer writerRef)

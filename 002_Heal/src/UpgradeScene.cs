@@ -52,7 +52,7 @@ namespace Heal
 						// together.
 						Holdings.Upgaraded[perm]++;
 						Holdings.PermanentPoint -= PermanentDB.Params[perm].Cost[index];
-						Jalvetro.SESet.Play((int)SEType.ChangeIn, 1f);
+						Jalvetro.SESet.Play((int)SEType.SkillUpgrade, 1f);
 						Holdings.SaveToFile();
 					}
 				}

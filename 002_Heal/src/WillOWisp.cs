@@ -3,6 +3,7 @@ using Jalvetro;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
+using Random = Jalvetro.Random;
 
 namespace Heal
 {
@@ -53,7 +54,7 @@ namespace Heal
 				{
 					// Creatures on the ally side are skipped. Everything else within 1.5 units on
 					// both X and Z is hit, and that includes this wisp itself.
-					if( creature.Side == Side.Ally ) continue;
+					if( creature.Side == 0 ) continue;
 					if( Math.Abs( creature.Trans.Z - Trans.Z ) > 1.5f ) continue;
 					if( Math.Abs( creature.Trans.X - Trans.X ) > 1.5f ) continue;
 					
@@ -64,7 +65,7 @@ namespace Heal
 				VFX vfx = new LargeBlast( worldRef.ObjRoot, worldRef, Trans.X, Trans.Y + 0.5f, Trans.Z );
 				worldRef.VFXs.Add( vfx );
 				CreateVFXSpark( Trans.X, Trans.Y + 0.5f, Trans.Z, 1.0f, 0.4f, 0.2f );
-				SESet.Play( (int)SE.TankExplodeEnemy, 1.0f );
+				SESet.Play( (int)SEType.Explode0, 1.0f );
 				
 				// Health is forced to 0 after the blast, so the explosion always ends the wisp
 				// whatever damage it took.
@@ -129,7 +130,7 @@ namespace Heal
 				explode = true;
 				if( coreRef != null ) coreRef.BeginExplode();
 				if( shellRef != null ) shellRef.BeginExplode();
-				SESet.Play( (int)SE.EnemyCast1, 1.0f );
+				SESet.Play( (int)SEType.Cast, 1.0f );
 				
 				actionPhase++;
 				actionTime = 0.4f;

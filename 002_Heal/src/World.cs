@@ -618,7 +618,7 @@ namespace Heal
                 {
                     // Attacks again only while idle and berserk, so a running attack is never
                     // restarted.
-                    if (TankRef.GetActionType() == Creature.ActionType.Wait && TankRef.Berserk > 0.0f)
+                    if (TankRef.GetActionType() == Creature.ActionType.Idle && TankRef.Berserk > 0.0f)
                         TankRef.BeginAttack();
                     Revolver.UpdatePost();
                     Phase += 1; PhaseTime += 1.0f;
@@ -657,7 +657,7 @@ namespace Heal
                 Level += 1;
                 AddMessage(MessageDB.Params[MessageType.GetLevel]);
 
-                SESet.Play((int)SEType.LevelUp, 1.0f);
+                SESet.Play((int)SEType.Level, 1.0f);
 
                 SkillPoint++;
 
@@ -1059,7 +1059,7 @@ namespace Heal
                 }
 
                 // 完成音
-                SESet.Play((int)SEType.Star, 1.0f);
+                SESet.Play((int)SEType.Craft, 1.0f);
 
                 // アイテムを作る
                 AddItem(recipe.IType);

@@ -3,6 +3,7 @@ using Jalvetro;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
+using Random = Jalvetro.Random;
 
 namespace Heal
 {
@@ -41,7 +42,7 @@ namespace Heal
 				CreateVFXSpark( tank.Trans.X, tank.Trans.Y, tank.Trans.Z, 1.0f, 0.9f, 0.2f );
 				// The stacks are spent by the attack, so the slime shrinks back to normal size.
 				atkIncrease = 0;
-				SESet.Play( (int)SE.AttackEnemy, 1.0f );
+				SESet.Play( (int)SEType.Hit3, 1.0f );
 			}
 			else
 			{
@@ -62,7 +63,7 @@ namespace Heal
 				atkIncrease++;
 				DamageView damV = new DamageView( worldRef.ObjRoot, worldRef, DamageView.ViewType.AtkIncrease, 0, false, Trans.X, Trans.Y, Trans.Z );
 				worldRef.Damages.Add( damV );
-				SESet.Play( (int)SE.SlimeIncrease, 1.0f );
+				SESet.Play( (int)SEType.Bubble, 1.0f );
 			}
 			else
 			{

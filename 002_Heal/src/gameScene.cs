@@ -172,13 +172,13 @@ namespace Heal
 			if( gameData.hudSpriter.GetIndexCount() > 0)
 			{
 				// Identity matrix: sprite vertices are taken as already being in screen space.
-				// This is also why fog and depth are turned off.
+				// This is also why culling and depth are turned off.
 				Mat4 m = Mat4.Identity;
 				Drawer.ReqSetShader(gameData.SpriteShaderID );
 				Drawer.ReqSetBlend(BlendType.Alpha );
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.hudSpriter.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.hudSpriter.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m);
@@ -197,9 +197,9 @@ namespace Heal
 				// The main writer blends additively, while writerB below uses alpha blending, so
 				// text can be placed in whichever buffer gives the look it needs.
 				Drawer.ReqSetBlend(BlendType.Add );
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.writer.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.writer.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m );
@@ -210,9 +210,9 @@ namespace Heal
 			{
 				Drawer.ReqSetShader(gameData.SpriteShaderID );
 				Drawer.ReqSetBlend(BlendType.Alpha);
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.writerB.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.writerB.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m );
@@ -229,10 +229,10 @@ namespace Heal
 
 				Drawer.ReqSetShader(gameData.SpriteShaderID );
 				// Opaque blend: the offscreen image replaces whatever was drawn under it.
-				Drawer.ReqSetBlend(BlendType.Opaque);
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetBlend(BlendType.None);
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.offscreenSpriter.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.offscreenSpriter.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m );
@@ -249,9 +249,9 @@ namespace Heal
 
 				Drawer.ReqSetShader(gameData.SpriteShaderID );
 				Drawer.ReqSetBlend(BlendType.Alpha);
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.fadeoutSpriter.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.fadeoutSpriter.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m );
@@ -267,9 +267,9 @@ namespace Heal
 				Mat4 m = Mat4.Identity;
 				Drawer.ReqSetShader(gameData.SpriteShaderID );
 				Drawer.ReqSetBlend(BlendType.Add);
-				Drawer.ReqSetSwitch(DrawSwitch.Texture ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false );
-				Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false );
+				Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
 				Drawer.ReqSetVBuff(gameData.writerFront.GetVBuffID() );
 				Drawer.ReqSetTex("Texture0",gameData.writerFront.GetTexID() );
 				Drawer.ReqSetMatrix("WorldViewProj" ,ref m );

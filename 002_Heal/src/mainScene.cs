@@ -91,7 +91,7 @@ namespace Heal
 				float y = 0;
 				// Balloons are placed at the screen position of their world point, then moved up
 				// 30 so that the tail's top sits at y.
-				world.MainCamera.TransWorldPosToScreen(ref x,ref y,
+				world.MainCamera.TransWorldPosToScreen(out x,out y,
 					b.Trans.X,b.Trans.Y,b.Trans.Z);
 				y -= 30;
 				float red = 1;
@@ -160,10 +160,10 @@ namespace Heal
 			Mat4 w = world.MainCamera.GetViewProjectionMatrix();
 
 			Drawer.ReqSetShader(gameData.AnimShaderID);
-			Drawer.ReqSetBlend(BlendType.Opaque);
-			Drawer.ReqSetSwitch(DrawSwitch.Texture ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Fog     ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Z       ,false);
+			Drawer.ReqSetBlend(BlendType.None);
+			Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false);
 
 			Drawer.ReqSetTex("Texture1",gameData.ToonTexID);
 
@@ -214,10 +214,10 @@ namespace Heal
 			}
 
 			Drawer.ReqSetShader(gameData.ToonShaderID);
-			Drawer.ReqSetBlend(BlendType.Opaque);
-			Drawer.ReqSetSwitch(DrawSwitch.Texture ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Fog     ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Z       ,false);
+			Drawer.ReqSetBlend(BlendType.None);
+			Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false);
 
 			foreach(HasModel o in world.Solids)
 			{
@@ -251,10 +251,10 @@ namespace Heal
 
 
 			Drawer.ReqSetShader(gameData.LandShaderID);
-			Drawer.ReqSetBlend(BlendType.Opaque);
-			Drawer.ReqSetSwitch(DrawSwitch.Texture ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Fog     ,true );
-			Drawer.ReqSetSwitch(DrawSwitch.Z       ,false);
+			Drawer.ReqSetBlend(BlendType.None);
+			Drawer.ReqSetSwitch(DrawSwitch.DepthTest  ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,true );
+			Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false);
 
 			foreach(WorldObj o in world.Dungeons)
 			{
@@ -286,15 +286,15 @@ namespace Heal
 			}
 
 			Drawer.ReqSetShader(gameData.VfxShaderID);
-			Drawer.ReqSetSwitch(DrawSwitch.Fog     ,false);
-			Drawer.ReqSetSwitch(DrawSwitch.Z       ,false );
-			// Four passes over the VFX list: depth-enabled with texture, then non-depth without
-			// texture, first with alpha blending, then the same two groups with additive blending.
+			Drawer.ReqSetSwitch(DrawSwitch.CullFace   ,false);
+			Drawer.ReqSetSwitch(DrawSwitch.DepthWrite ,false );
+			// Four passes over the VFX list: depth-enabled with depth test, then non-depth without
+			// it, first with alpha blending, then the same two groups with additive blending.
 			// Each VFX is drawn in exactly one pass.
 			for(int i=0;i<4;i++)
 			{
-				if( i==0 || i==2 ) Drawer.ReqSetSwitch(DrawSwitch.Texture,true );
-				if( i==1 || i==3 ) Drawer.ReqSetSwitch(DrawSwitch.Texture,false);
+				if( i==0 || i==2 ) Drawer.ReqSetSwitch(DrawSwitch.DepthTest,true );
+				if( i==1 || i==3 ) Drawer.ReqSetSwitch(DrawSwitch.DepthTest,false);
 
 				if( i==0 || i==1 ) Drawer.ReqSetBlend(BlendType.Alpha );
 				if( i==2 || i==3 ) Drawer.ReqSetBlend(BlendType.Add   );
