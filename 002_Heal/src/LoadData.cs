@@ -95,6 +95,7 @@ namespace Heal{
             pathsModel.Add(WindDisc.ModelFilePath);
             pathsModel.Add(RoundShadow.ModelFilePath);
             pathsModel.Add(Roar.ModelFilePath);
+            pathsModel.Add(TargetCircle.ModelFilePath);
             foreach (KeyValuePair<ItemType, ItemParam> element in ItemDB.Params) {
                 itemKey = element.Key;
                 string text = ItemDB.Params[itemKey].ModelFilePath;
