@@ -34,6 +34,8 @@ namespace Heal.Tests
 			Input.DebugMode = false;
 			Debug.Enable = Debug.Menu = false;
 			Debug.CommandIndex = -1;
+			// Drawer.Initialize adds its texture-unit table anew: clear what an earlier start left.
+			((System.Collections.IDictionary)typeof(Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			DeviceStatus.Initialize();
 			SystemEvents.CheckEvents();
 			Drawer.Initialize(1400);
