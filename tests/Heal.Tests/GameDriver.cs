@@ -34,6 +34,7 @@ namespace Heal.Tests
 			Input.DebugMode = false;
 			Debug.Enable = Debug.Menu = false;
 			Debug.CommandIndex = -1;
+			Debug.MenuIndex = 0;
 			// Drawer.Initialize adds its texture-unit table anew: clear what an earlier start left.
 			((System.Collections.IDictionary)typeof(Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			DeviceStatus.Initialize();
