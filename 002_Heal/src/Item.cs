@@ -855,7 +855,9 @@ namespace Heal
 					// Debug menu input mode is on only while the menu is open; every other path
 					// turns it off each frame.
 					Input.SetDebugMenuMode(false);
-					if (JoyPad.CheckTrig(JoyPad.ButtonType.Left))
+					// Left opens the menu only outside the key sequence, so the sequence's own
+					// Left presses can turn debug off again.
+					if (buttonPhae == 0 && JoyPad.CheckTrig(JoyPad.ButtonType.Left))
 					{
 						Menu = true;
 					}
