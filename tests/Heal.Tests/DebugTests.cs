@@ -2,19 +2,13 @@ using Xunit;
 
 namespace Heal.Tests
 {
-	public class DebugTests : System.IDisposable
+	public class DebugTests
 	{
-		public void Dispose()
-		{
-			UpgradeTests.ClearDrawerTable();
-		}
-
 		static readonly string[] KeySequence = { "L", "R", "L", "R", "Left", "Left", "Left" };
 
 		static GameDriver AtTitle()
 		{
-			var game = UpgradeTests.NewGame();
-			Debug.MenuIndex = 0;// static: as the game starts, not as the last test left it
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			return game;
 		}

@@ -5,18 +5,10 @@ namespace Heal.Tests
 {
 	public class OptionTests
 	{
-		/// <summary>Starts the game again in this process: Drawer.Initialize fills its texture unit table once.</summary>
-		static GameDriver start(bool clearSaves)
-		{
-			var units = typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			((System.Collections.IDictionary)units.GetValue(null)).Clear();
-			return new GameDriver(clearSaves);
-		}
-
 		/// <summary>Runs to the title and opens OPTIONS (title row 3) with the OK button in force.</summary>
 		static GameDriver OpenOptions(bool clearSaves = true)
 		{
-			var game = start(clearSaves);
+			var game = new GameDriver(clearSaves);
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			game.Press("Down", "Down", "Down", Option.IsCircleOK ? "Circle" : "Cross");
 			Assert.IsType<OptionScene>(game.Current);
@@ -49,7 +41,7 @@ namespace Heal.Tests
 
 			Option.Initialize();
 			SkillDB.Initialize(Language.English);
-			game = start(false);
+			game = new GameDriver(false);
 			Assert.Equal(Language.Japanese, Option.Language);
 			Assert.True(Option.IsCircleOK);
 			Assert.Equal("治癒", SkillDB.Params[Skill.SkillType.Heal].Name);

@@ -2,30 +2,8 @@ using Xunit;
 
 namespace Heal.Tests
 {
-	public class UpgradeTests : System.IDisposable
+	public class UpgradeTests
 	{
-		/// <summary>
-		/// Drawer.Initialize, which the game calls once, adds texture units 0-19 to a static table,
-		/// so a second GameDriver in the process would throw: the table is emptied before each
-		/// game these tests start and after each test, for the tests that run next.
-		/// </summary>
-		internal static void ClearDrawerTable()
-		{
-			var table = typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			((System.Collections.IDictionary)table.GetValue(null)).Clear();
-		}
-
-		internal static GameDriver NewGame()
-		{
-			ClearDrawerTable();
-			return new GameDriver();
-		}
-
-		public void Dispose()
-		{
-			ClearDrawerTable();
-		}
-
 		/// <summary>
 		/// Writes Profile.txt with the given points through Holdings' own writer, then clears the
 		/// held values, so what the game shows comes from the file (MainScene loads it once the
@@ -50,7 +28,7 @@ namespace Heal.Tests
 		[Fact]
 		public void BuyingUpgradesOnTwoPagesSavesLevelsAndPoints()
 		{
-			var game = NewGame();
+			var game = new GameDriver();
 			WriteProfile(2500);
 			OpenUpgrade(game);
 			game.Press("Cross");// page 1, row 1: DisciplineCost, 100
@@ -71,7 +49,7 @@ namespace Heal.Tests
 		[Fact]
 		public void NothingIsBoughtWhenPointsFallShort()
 		{
-			var game = NewGame();
+			var game = new GameDriver();
 			WriteProfile(150);
 			OpenUpgrade(game);
 			game.Press("Cross", "Cross");// 100 for level 1 is paid; level 2 costs 400
@@ -85,7 +63,7 @@ namespace Heal.Tests
 		[Fact]
 		public void ProfileWithAWrongTotalLoadsAsANewProfile()
 		{
-			var game = NewGame();
+			var game = new GameDriver();
 			WriteProfile(1000);
 			string path = Holdings.GetFileFullPath();
 			System.IO.File.WriteAllText(path, System.IO.File.ReadAllText(path).Replace("@PermanentPoint\t1000\n", "@PermanentPoint\t9000\n"));
