@@ -132,7 +132,7 @@ namespace Heal{
 			
 			
 			// Only one status line is shown, in this priority: paused, fast-forwarding, the hint,
-			// then the debug list of next enemies.
+			// then, in the infinite mode, the list of next enemies.
 			if(paused){
 				
 				writerRef.AddLine("PAUSED",originX+10,originY+110, 0.5f, 24,24,24, AlignH.Left,AlignV.Center, false, 1,1,1,1 );
@@ -157,7 +157,7 @@ namespace Heal{
 				writerRef.AddLine(text_ff,posX+24,posY, 0.5f, 20,20,16, AlignH.Left,AlignV.Center, false, 1,1,1,1 );
 				
 				
-			}else if(Holdings.LastMode==(int)ModeType.Debug){
+			}else if(Holdings.LastMode==ModeType.Debug){
 				posX = originX+10;
 				posY = originY+90+8;
 				string nextAStr = "L" + (worldRef.NextEnemieALevel+1).ToString() + " " + EnemyDB.Params[worldRef.NextEnemieA].Name;

@@ -140,14 +140,15 @@ namespace Heal {
     }
 
     /// <summary>
-    /// Values of Holdings.LastMode; the title menu sets only the first three, so Debug is never
-    /// chosen in play.
+    /// Values of Holdings.LastMode, an int, as the title menu sets them. Debug is the mode whose
+    /// next enemies DateView lists: the infinite mode, the only one whose ranks are built from
+    /// World.NextEnemieA/B.
     /// </summary>
-    public enum ModeType {
-        Normal,
-        Challenge,
-        Infinite,
-        Debug,
+    public static class ModeType {
+        public const int Normal = 0;
+        public const int Challenge = 1;
+        public const int Infinite = 2;
+        public const int Debug = Infinite;
     }
 
     public enum Permanent {
