@@ -4,14 +4,6 @@ namespace Heal.Tests
 {
 	public class NewGameTests
 	{
-		/// <summary>Starts the game again in this process: Drawer.Initialize fills its texture unit table once.</summary>
-		static GameDriver start()
-		{
-			var units = typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			((System.Collections.IDictionary)units.GetValue(null)).Clear();
-			return new GameDriver();
-		}
-
 		static TitleMenuView titleMenu(GameDriver game)
 		{
 			return GameDriver.Field<TitleData>(game.Current, "titleData").TitleMenuView;
@@ -20,7 +12,7 @@ namespace Heal.Tests
 		[Fact]
 		public void ChallengeGameRunsThroughSkitAndIntroductionIntoCombat()
 		{
-			var game = start();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			var menu = titleMenu(game);
 			game.Press("Down", "Cross", "Down");
@@ -50,7 +42,7 @@ namespace Heal.Tests
 		[Fact]
 		public void CancelOnTheModePageReturnsToNewGame()
 		{
-			var game = start();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			var menu = titleMenu(game);
 			game.Press("Down", "Cross", "Down", "Down", "Circle");
