@@ -7,10 +7,6 @@ namespace Heal.Tests
 		/// <summary>A new NORMAL game from the title; Cancel skips the skit and the introduction.</summary>
 		static World StartCombat(out GameDriver game)
 		{
-			// The game starts once a process on the device; Drawer.Initialize keeps a table of the
-			// texture units that a second start would add again.
-			var units = typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			((System.Collections.IDictionary)units.GetValue(null)).Clear();
 			var g = new GameDriver();
 			game = g;
 			Assert.True(g.Until(() => g.Current is TitleScene));
