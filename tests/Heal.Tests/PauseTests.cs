@@ -7,21 +7,10 @@ namespace Heal.Tests
 	/// </summary>
 	public class PauseTests
 	{
-		/// <summary>
-		/// Drawer.Initialize, which the game calls once, adds texture units 0-19 to a static table,
-		/// so a second GameDriver in the process would throw: the table is emptied first.
-		/// </summary>
-		static GameDriver newDriver(bool clearSaves = true)
-		{
-			var table = typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			((System.Collections.IDictionary)table.GetValue(null)).Clear();
-			return new GameDriver(clearSaves);
-		}
-
 		/// <summary>New game in the given mode row, skit and introduction skipped with Cancel.</summary>
 		static GameDriver startCombat(int mode)
 		{
-			var game = newDriver();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			game.Press("Down", "Cross");
 			for (int i = 0; i < mode; i++) game.Press("Down");
@@ -54,7 +43,7 @@ namespace Heal.Tests
 			Assert.Equal(saved, GameDriver.ReadSave("Suspended.txt"));
 
 			// A second run: RESUME (row 0) goes through the intermission into combat at tier 2.
-			game = newDriver(false);
+			game = new GameDriver(false);
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			game.Press("Cross");
 			Assert.True(game.Until(() => game.Current is IntermissionScene, 10));
@@ -100,7 +89,7 @@ namespace Heal.Tests
 		[Fact]
 		public void InfiniteForcesAPauseThatOnlySuspendClosesAfterAnHour()
 		{
-			var game = newDriver();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			game.Press("Down", "Cross", "Down", "Down", "Cross");
 			for (int i = 0; i < 40 && !(game.Current is QuestScene); i++) { game.Press("Circle"); game.Idle(5); }
