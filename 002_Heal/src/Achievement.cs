@@ -16,14 +16,15 @@ namespace Heal {
 			message = "";
 			if (achieveIndex == 0) {
 				// Tier score is quadratic, for example Tier 5 gives 5*5*80 = 2000, plus a 10000
-				// bonus for reaching the last tier outside mode 2.
+				// bonus for reaching the last tier outside mode 2 (the LastTier entry, second to last
+				// in TierDB: the exit land follows it).
 				dst = worldRef.Tier * worldRef.Tier * 80;
-				if (Holdings.LastMode != 2 && worldRef.Tier >= TierDB.Defs.Count - 1) { dst += 10000; }
+				if (Holdings.LastMode != 2 && worldRef.Tier >= TierDB.Defs.Count - 2) { dst += 10000; }
 				message = "ティア" + (worldRef.Tier + 1).ToString() + "まで到達した";
 				if (Option.Language == Language.English) {
 					message = "You reached to Tier " + (worldRef.Tier + 1).ToString();
 				}
-				if (Holdings.LastMode != 2 && worldRef.Tier >= TierDB.Defs.Count - 1) {
+				if (Holdings.LastMode != 2 && worldRef.Tier >= TierDB.Defs.Count - 2) {
 					message = "最終ティアまで到達した";
 					if (Option.Language == Language.English) {
 						message = "You reached to last Tier";
