@@ -3,12 +3,12 @@ using Xunit;
 
 namespace Heal.Tests
 {
-	public class EndingTests : Restart
+	public class EndingTests
 	{
 		[Fact]
 		public void ClearingTheLastTierPlaysTheEndingThenResultsThatSaveThePoints()
 		{
-			var game = Restart.Game();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			Holdings.PermanentPoint = 100;
 			Holdings.SaveToFile();

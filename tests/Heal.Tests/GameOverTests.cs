@@ -3,33 +3,7 @@ using Xunit;
 
 namespace Heal.Tests
 {
-	/// <summary>
-	/// Jalvetro.Drawer.Initialize fills a static table that a second start in the same test run
-	/// would add to twice: emptied before each start here and after each test (Dispose), so the
-	/// tests of this file and the others can each start their own game.
-	/// </summary>
-	public class Restart : System.IDisposable
-	{
-		public static GameDriver Game()
-		{
-			Clear();
-			return new GameDriver();
-		}
-
-		static void Clear()
-		{
-			var table = (System.Collections.IDictionary)typeof(Jalvetro.Drawer).GetField("lastTexPath",
-				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-			table.Clear();
-		}
-
-		public void Dispose()
-		{
-			Clear();
-		}
-	}
-
-	public class GameOverTests : Restart
+	public class GameOverTests
 	{
 		/// <summary>A value of Profile.txt by its tag, e.g. "@PermanentPoint".</summary>
 		internal static int ProfileValue(string tag)
@@ -42,7 +16,7 @@ namespace Heal.Tests
 		[Fact]
 		public void ALostFightEndsInResultsThatSaveThePointsAndBestScoreThenTheDreamScene()
 		{
-			var game = Restart.Game();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			// A profile from earlier play: points to add to, a lower best score, a Challenge best.
 			Holdings.PermanentPoint = 100;
@@ -84,7 +58,7 @@ namespace Heal.Tests
 		[Fact]
 		public void TheTierScoreIsQuadraticAndTheLastTierAddsABonusOutsideEndlessMode()
 		{
-			var game = Restart.Game();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			World world = GameDriver.Field<World>(game.Current, "world");
 			int last = TierDB.Defs.FindIndex(d => d.LastTier);
@@ -111,7 +85,7 @@ namespace Heal.Tests
 		[Fact]
 		public void XpDaysAndLearnedSkillsAreScored()
 		{
-			var game = Restart.Game();
+			var game = new GameDriver();
 			Assert.True(game.Until(() => game.Current is TitleScene));
 			World world = GameDriver.Field<World>(game.Current, "world");
 			int score;
