@@ -9,14 +9,20 @@ using Jalvetro;
 namespace Heal{
 	public class Blast : VFX{
 		
-		private float maxLifeTime = 0.6f;
+		private readonly float maxLifeTime;
+		private readonly float initScale;
 		
-		public Blast( In3D newParent, World newWorldRef, float newX, float newY, float newZ ) : base(newParent, newWorldRef, false){
+		public Blast( In3D newParent, World newWorldRef, float newX, float newY, float newZ )
+			: this(newParent, newWorldRef, newX, newY, newZ, 0.6f, 1f){
+		}
+		protected Blast( In3D newParent, World newWorldRef, float newX, float newY, float newZ, float newLifeTime, float newInitScale ) : base(newParent, newWorldRef, false){
 			ModelRef = ModelStock.Models[ModelFilePath];
+			maxLifeTime = newLifeTime;
+			initScale = newInitScale;
 			LifeTime = maxLifeTime;
-			Scale.X = 1f;
-			Scale.Y = 1f;
-			Scale.Z = 1f;
+			Scale.X = initScale;
+			Scale.Y = initScale;
+			Scale.Z = initScale;
 			Color.R = 1.0f;
 			Color.G = 0.6f;
 			Color.B = 0.3f;
@@ -26,13 +32,14 @@ namespace Heal{
 			Trans.Z = newZ;
 		}
 		/// <summary>
-		/// Grows from 1 to 3 over 0.6 s; alpha holds at 1 for the first half, then fades to 0.
+		/// Grows to three times its first scale over its life (1 to 3 over 0.6 s); alpha holds at 1
+		/// for the first half, then fades to 0.
 		/// </summary>
 		public override void Update( float dT ){
 			LifeTime -= dT;
-			Scale.X = 1f + 2f * (1f - LifeTime / maxLifeTime);
-			Scale.Y = 1f + 2f * (1f - LifeTime / maxLifeTime);
-			Scale.Z = 1f + 2f * (1f - LifeTime / maxLifeTime);
+			Scale.X = initScale * (3f - 2f * LifeTime / maxLifeTime);
+			Scale.Y = initScale * (3f - 2f * LifeTime / maxLifeTime);
+			Scale.Z = initScale * (3f - 2f * LifeTime / maxLifeTime);
 			Color.W = Math.Min( 1f, 2f * (LifeTime / maxLifeTime) );
 			SetQuat( worldRef.GetBillboardQuat() );
 			if( LifeTime <= 0f ) RemoveMe = true;

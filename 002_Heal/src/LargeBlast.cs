@@ -1,46 +1,13 @@
-using System;
-using Sce.PlayStation.Core;
-using Sce.PlayStation.Core.Graphics;
-using Sce.PlayStation.Core.Environment;
-using Sce.PlayStation.Core.Imaging;
-using Sce.PlayStation.Core.Input;
 using Jalvetro;
 
 namespace Heal{
 	/// <summary>
-	/// Bigger, longer Blast, drawn with the Blast model, for a will-o-wisp's self-destruction.
+	/// Bigger, longer Blast (2 to 6 over 1 s), drawn with the Blast model, for a will-o-wisp's
+	/// self-destruction.
 	/// </summary>
-	public class LargeBlast : VFX{
-		
-		private float maxLifeTime = 1.0f;
-		
-		public LargeBlast( In3D newParent, World newWorldRef, float newX, float newY, float newZ ) : base(newParent, newWorldRef, false){
-			ModelRef = ModelStock.Models[ModelFilePath];
-			LifeTime = maxLifeTime;
-			Scale.X = 2f;
-			Scale.Y = 2f;
-			Scale.Z = 2f;
-			Color.R = 1.0f;
-			Color.G = 0.6f;
-			Color.B = 0.3f;
-			Color.A = 1.0f;
-			Trans.X = newX;
-			Trans.Y = newY;
-			Trans.Z = newZ;
+	public class LargeBlast : Blast{
+		public LargeBlast( In3D newParent, World newWorldRef, float newX, float newY, float newZ )
+			: base(newParent, newWorldRef, newX, newY, newZ, 1.0f, 2f){
 		}
-		/// <summary>
-		/// Grows from 2 to 6 over 1 s; alpha holds at 1 for the first half, then fades to 0.
-		/// </summary>
-		public override void Update( float dT ){
-			LifeTime -= dT;
-			Scale.X = 2f + 4f * (1f - LifeTime / maxLifeTime);
-			Scale.Y = 2f + 4f * (1f - LifeTime / maxLifeTime);
-			Scale.Z = 2f + 4f * (1f - LifeTime / maxLifeTime);
-			Color.W = Math.Min( 1f, 2f * (LifeTime / maxLifeTime) );
-			SetQuat( worldRef.GetBillboardQuat() );
-			if( LifeTime <= 0f ) RemoveMe = true;
-		}
-		
-		public static string ModelFilePath = "Application/Data/Mesh/VFX/Blast.txt";
 	}
 }
