@@ -6,17 +6,8 @@ namespace Heal.Tests
 	/// Crafting in combat: OK on Temperance (the last skill of the grid's second row) opens the
 	/// recipe list; the starting kit of a normal game holds 2 leaves and 1 mushroom.
 	/// </summary>
-	public class CraftTests : System.IDisposable
+	public class CraftTests
 	{
-		// Drawer.Initialize adds the texture units to a static table, so a start after another in
-		// the same process needs it emptied, before and after these tests.
-		public CraftTests() { clearTexTable(); }
-		public void Dispose() { clearTexTable(); }
-		static void clearTexTable()
-		{
-			((System.Collections.IDictionary)typeof(Jalvetro.Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-		}
-
 		/// <summary>A new NORMAL game, skit and introduction skipped, the recipe list open.</summary>
 		static GameDriver openCraft(out World world, out QuestData questData)
 		{
