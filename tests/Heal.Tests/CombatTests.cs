@@ -4,23 +4,11 @@ namespace Heal.Tests
 {
 	public class CombatTests
 	{
-		/// <summary>A new NORMAL game from the title; Cancel skips the skit and the introduction.</summary>
-		static World StartCombat(out GameDriver game)
-		{
-			var g = new GameDriver();
-			game = g;
-			Assert.True(g.Until(() => g.Current is TitleScene));
-			g.Press("Down", "Cross", "Cross");
-			int n = 0;
-			Assert.True(g.Until(() => { if (n++ % 10 == 0) g.Frame("Circle"); return g.Current is CombatScene; }, 6000));
-			return GameDriver.Field<World>(g.Current, "world");
-		}
-
 		[Fact]
 		public void CastingHealingOnALimbSpendsManaAndHealsThatLimb()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			PaladinF tank = world.TankRef;
 			tank.HitAttack(TankLimb.ArmL, 40, false);
 			int armL = tank.LimbHealths[TankLimb.ArmL];
@@ -41,8 +29,8 @@ namespace Heal.Tests
 		[Fact]
 		public void AnItemSlotIsUsedOnALimbOrDiscarded()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			PaladinF tank = world.TankRef;
 			// A new game holds a Health Potion S in slot 0; slot 1 gets one to discard.
 			Assert.Equal(ItemType.HealthPotionS, world.ItemSlots[0].IType);
@@ -64,8 +52,8 @@ namespace Heal.Tests
 		[Fact]
 		public void TriangleSpendsASkillPointToUnlockASkillThatThenCasts()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			// The 13 XP of level 0 give level 1 and its skill point.
 			world.Xp = XP.GetXPToNextLevel(0);
 			game.Idle(1);
@@ -92,8 +80,8 @@ namespace Heal.Tests
 		[Fact]
 		public void LAndRWrapTheTargetFileAndHeldCancelFastForwards()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			Assert.Equal(2, world.TargetFile);
 			game.Press("R", "R");
 			Assert.Equal(0, world.TargetFile);
@@ -118,8 +106,8 @@ namespace Heal.Tests
 		[Fact]
 		public void ClearingTier1WritesSuspendedWithTier2()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			Assert.Equal(0, world.Tier);
 			// Only the front rank is left to fight (the ranks behind leave without XP); the tank
 			// swings at the target file, which follows the first enemy left in the front rank.
@@ -146,8 +134,8 @@ namespace Heal.Tests
 		[Fact]
 		public void SuspendedRoundTripsTheWorld()
 		{
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			world.Tier = 3;
 			world.Level = 4;
 			world.Xp = 7;
@@ -186,8 +174,8 @@ namespace Heal.Tests
 			Assert.Equal(100000, XP.GetXPToNextLevel(39));
 			Assert.Equal(-1, XP.GetXPToNextLevel(40));
 
-			GameDriver game;
-			World world = StartCombat(out game);
+			var game = new GameDriver();
+			World world = game.StartNewGame();
 			world.Xp = 13 + 16 + 5;
 			game.Idle(1);
 			Assert.Equal(1, world.Level);

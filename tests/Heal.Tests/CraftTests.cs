@@ -12,16 +12,8 @@ namespace Heal.Tests
 		static GameDriver openCraft(out World world, out QuestData questData)
 		{
 			var game = new GameDriver();
-			Assert.True(game.Until(() => game.Current is TitleScene));
-			game.Press("Down", "Cross", "Cross");
-			for (int i = 0; i < 40 && !(game.Current is CombatScene); i++)
-			{
-				game.Press("Circle");
-				game.Idle(10);
-			}
-			Assert.True(game.Current is CombatScene);
+			world = game.StartNewGame();
 			questData = GameDriver.Field<QuestData>(game.Current, "questData");
-			world = GameDriver.Field<World>(game.Current, "world");
 			game.Press("Left", "Down");
 			Assert.Equal(Skill.SkillType.Craft, questData.ActionView.GetButtonSkill(questData.ActionView.GetCurosrX(), questData.ActionView.GetCurosrY()));
 			game.Press("Cross");

@@ -61,9 +61,7 @@ namespace Heal.Tests
 		public void CombatCommandAddsAnOrb()
 		{
 			var game = AtTitle();
-			game.Press("Down", "Cross", "Cross");// NEW GAME, NORMAL
-			Assert.True(game.Until(() => { if (game.Current is CombatScene) return true; game.Frame("Circle"); return false; }));
-			World world = GameDriver.Field<MainData>(game.Current, "mainData").World;
+			World world = game.StartNewGame();
 			int orbs = System.Array.FindAll(world.ItemSlots, slot => slot.Exists && slot.IType == ItemType.Orb).Length;
 			RunCommand(game, 4);
 			Assert.Equal(-1, Debug.CommandIndex);

@@ -35,6 +35,10 @@ namespace Heal.Tests
 			Debug.Enable = Debug.Menu = false;
 			Debug.CommandIndex = -1;
 			Debug.MenuIndex = 0;
+			// The game starts once a process; an earlier start's spriters free their textures in
+			// finalizers, which must not run while this start loads its own.
+			System.GC.Collect();
+			System.GC.WaitForPendingFinalizers();
 			// Drawer.Initialize adds its texture-unit table anew: clear what an earlier start left.
 			((System.Collections.IDictionary)typeof(Drawer).GetField("lastTexPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			DeviceStatus.Initialize();
@@ -66,6 +70,20 @@ namespace Heal.Tests
 			MusicPlayer.Update(FrameTime);
 			SESet.Update(FrameTime);
 			return done;
+		}
+
+		/// <summary>
+		/// From the title: NEW GAME, the mode on the given row (0 NORMAL, 1 CHALLENGE, 2 INFINITE),
+		/// then Cancel through the skit and the introduction into combat; returns the world.
+		/// </summary>
+		public World StartNewGame(int modeRow = 0)
+		{
+			Xunit.Assert.True(Until(() => Current is TitleScene));
+			Press("Down", "Cross");
+			for (int i = 0; i < modeRow; i++) Press("Down");
+			Press("Cross");
+			Xunit.Assert.True(Until(() => { if (!(Current is CombatScene)) Press("Circle"); return Current is CombatScene; }, 300));
+			return Field<World>(Current, "world");
 		}
 
 		public void Idle(int frames)

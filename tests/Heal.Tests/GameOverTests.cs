@@ -23,9 +23,7 @@ namespace Heal.Tests
 			Holdings.BestScore = 1;
 			Holdings.BestScore2 = 5000;
 			Holdings.SaveToFile();
-			game.Press("Down", "Cross", "Cross");
-			Assert.True(game.Until(() => { if (!(game.Current is CombatScene)) game.Press("Circle"); return game.Current is CombatScene; }));
-			World world = GameDriver.Field<World>(game.Current, "world");
+			World world = game.StartNewGame();
 			// 300 points for XP at least, and a save of the run in progress, which the loss deletes.
 			world.XpTotal += 50;
 			world.SaveToFile();

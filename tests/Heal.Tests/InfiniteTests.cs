@@ -6,16 +6,6 @@ namespace Heal.Tests
 {
 	public class InfiniteTests
 	{
-		/// <summary>From the title: NEW GAME, INFINITE, then Cancel through the skit and the introduction.</summary>
-		static World StartInfinite(GameDriver game)
-		{
-			Assert.True(game.Until(() => game.Current is TitleScene));
-			game.Press("Down", "Cross", "Down", "Down", "Cross");
-			for (int i = 0; i < 300 && !(game.Current is CombatScene); i++) game.Press("Circle");
-			Assert.IsType<CombatScene>(game.Current);
-			return GameDriver.Field<World>(game.Current, "world");
-		}
-
 		/// <summary>The "Next" block of Suspended.txt: the next pair and the pair after it, types then levels.</summary>
 		static string[] SavedNext()
 		{
@@ -42,7 +32,7 @@ namespace Heal.Tests
 		public void ClearingATierSavesTheGeneratedNextEnemiesAndResumingKeepsThem()
 		{
 			var game = new GameDriver();
-			var world = StartInfinite(game);
+			var world = game.StartNewGame(2);
 			Assert.Equal(2, Holdings.LastMode);
 			Assert.Contains("@LastMode\t2", GameDriver.ReadSave("Profile.txt"));
 			Assert.True(world.InfiniteLand);

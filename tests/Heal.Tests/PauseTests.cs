@@ -7,19 +7,6 @@ namespace Heal.Tests
 	/// </summary>
 	public class PauseTests
 	{
-		/// <summary>New game in the given mode row, skit and introduction skipped with Cancel.</summary>
-		static GameDriver startCombat(int mode)
-		{
-			var game = new GameDriver();
-			Assert.True(game.Until(() => game.Current is TitleScene));
-			game.Press("Down", "Cross");
-			for (int i = 0; i < mode; i++) game.Press("Down");
-			game.Press("Cross");
-			for (int i = 0; i < 40 && !(game.Current is CombatScene); i++) { game.Press("Circle"); game.Idle(5); }
-			Assert.IsType<CombatScene>(game.Current);
-			return game;
-		}
-
 		/// <summary>Saves the world as combat does when a tier is cleared.</summary>
 		static World clearTier(GameDriver game)
 		{
@@ -32,8 +19,8 @@ namespace Heal.Tests
 		[Fact]
 		public void SuspendKeepsTheFileAndResumeRestoresTierAndItems()
 		{
-			var game = startCombat(0);
-			var world = GameDriver.Field<World>(game.Current, "world");
+			var game = new GameDriver();
+			var world = game.StartNewGame();
 			world.ItemSlots[3].Exists = true;
 			world.ItemSlots[3].IType = ItemType.ManaPotionM;
 			clearTier(game);
@@ -58,7 +45,8 @@ namespace Heal.Tests
 		[Fact]
 		public void QuitDeletesTheFile()
 		{
-			var game = startCombat(0);
+			var game = new GameDriver();
+			game.StartNewGame();
 			clearTier(game);
 			game.Press("Start", "Down", "Down", "Cross");
 			Assert.True(game.Until(() => game.Current is TitleScene, 10));
@@ -68,8 +56,8 @@ namespace Heal.Tests
 		[Fact]
 		public void CancelResumesAndTimeStopsWhilePaused()
 		{
-			var game = startCombat(0);
-			var world = GameDriver.Field<World>(game.Current, "world");
+			var game = new GameDriver();
+			var world = game.StartNewGame();
 			game.Press("Start");
 			Assert.IsType<PauseScene>(game.Current);
 			float time = world.Date.GetTime();
