@@ -29,7 +29,7 @@ namespace Sce.PlayStation.Core.Graphics {
 		DepthTest	= 1 << 2
 	}
 	public enum DepthFuncMode {
-		Always
+		LessEqual
 	}
 	public enum BlendFuncMode {
 		Add

@@ -162,12 +162,12 @@ namespace Jalvetro
 				while ( eIndex < ll.Count - 1 && ll[eIndex].Time <= time ) eIndex++; // リスト内の時間 ll[eIndex].Time が、the timeより、大きくなる添え字indexが見つかったら、抜ける。
 				bIndex = eIndex - 1;
 				// A time before the first key gives bIndex 0 and eIndex 0; span is then zero and
-				// the ratio divides by it.
+				// the first key is held.
 				if ( bIndex < 0 ) bIndex = 0;
 				span = ll[eIndex].Time - ll[bIndex].Time;
 				subTime = time - ll[bIndex].Time;
 			}
-			float ratio = subTime / span;
+			float ratio = span > 0 ? subTime / span : 0;
 			float subRatio = 1 - ratio;
 			dstX = ll[bIndex].TransX * subRatio + ll[eIndex].TransX * ratio;
 			dstY = ll[bIndex].TransY * subRatio + ll[eIndex].TransY * ratio;
@@ -207,7 +207,7 @@ namespace Jalvetro
 				span = lr[eIndex].Time - lr[bIndex].Time;
 				subTime = time - lr[bIndex].Time;
 			}
-			float ratio = subTime / span;
+			float ratio = span > 0 ? subTime / span : 0;
 			float subRatio = 1 - ratio;
 			dst = Quate.Lerp( lr[bIndex].Quat, lr[eIndex].Quat, ratio );
 		}
@@ -242,7 +242,7 @@ namespace Jalvetro
 				span = ls[eIndex].Time - ls[bIndex].Time;
 				subTime = time - ls[bIndex].Time;
 			}
-			float ratio = subTime / span;
+			float ratio = span > 0 ? subTime / span : 0;
 			float subRatio = 1 - ratio;
 			dstX = ls[bIndex].ScaleX * subRatio + ls[eIndex].ScaleX * ratio;
 			dstY = ls[bIndex].ScaleY * subRatio + ls[eIndex].ScaleY * ratio;

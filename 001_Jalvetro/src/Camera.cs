@@ -80,15 +80,12 @@ namespace Jalvetro
 			up.X = upX; up.Y = upY; up.Z = upZ;
 			matValid = false;
 		}
-		/// <summary>
-		/// This does not clear matValid, so the offset takes effect only at the next rebuild caused
-		/// by another change.
-		/// </summary>
 		public void SetPorijectOffset( float x, float y, float z )
 		{
 			projectOffset.X = x;
 			projectOffset.Y = y;
 			projectOffset.Z = z;
+			matValid = false;
 		}
 
 		//------------------------------------------------------------

@@ -259,9 +259,9 @@ namespace Jalvetro {
 			FrameBuff defaultFBuff = new FrameBuff(gCon.GetFrameBuffer());
 			fBuffList.Add(defaultFBID,defaultFBuff);
 			defaultFBuffID=defaultFBID;
-			// Depth always passes; only the write flag matters here.
+			// Nearer or equal depth passes; writes start on.
 			gCon.SetDepthFunc(
-			 DepthFuncMode.Always,true );
+			 DepthFuncMode.LessEqual,true );
 			// リクエスト生成
 			reqs = new List<DrawReq>();
 			for(int i=0;i<requestCountMax;i++) reqs.Add(new DrawReq());
@@ -294,7 +294,7 @@ namespace Jalvetro {
 			gCon.SetClearColor(0.0f,0.0f,0.0f,1.0f);
 			// Depth writes are turned on before clearing, which leaves them on after the clear.
 			gCon.SetDepthFunc(
-			 DepthFuncMode.Always,true );
+			 DepthFuncMode.LessEqual,true );
 			gCon.Clear();
 		}
 		static void setFBuffer(int fBuffID){
@@ -310,6 +310,8 @@ namespace Jalvetro {
 			// An unknown ID throws here, unlike setFBuffer.
 			gCon.SetShaderProgram(shaderList[shaderID].SProgram);
 			lastShaderID = shaderID;
+			// The next vertex buffer set binds the new shader's attributes again.
+			lastVBuffID = -1;
 			// テクスチャはリフレッシュする
 			for(int i=0;i<lastTexPath.Count;i++) lastTexPath[i] = null;
 		}
@@ -334,7 +336,7 @@ namespace Jalvetro {
 		}
 		static void setDeapthWriteEnable(bool src){
 			gCon.SetDepthFunc(
-			 DepthFuncMode.Always,src);
+			 DepthFuncMode.LessEqual,src);
 		}
 		static void setCullMode(bool src){
 			EnableMode enableMode = gCon.GetEnableMode();
@@ -348,8 +350,7 @@ namespace Jalvetro {
 			drawArrayCount++;
 		}
 		static void setVBuffer(int vBuffID){
-			// The binding is skipped when the buffer is unchanged, even if the shader changed
-			// since; the attribute bindings of the new shader are then not redone.
+			// The binding is skipped when the buffer and the shader are unchanged.
 			if(lastVBuffID!=vBuffID){
 				foreach(ShaderAttribute shAtt in shaderList[lastShaderID].Attributes){
 					// Each shader attribute must exist in the buffer's attribute set, or the

@@ -38,11 +38,12 @@ namespace Jalvetro
 		{
 			parent = newParent;
 			if ( parent != null ) parent.AddChild( this );
-			ObjCount++;
+			System.Threading.Interlocked.Increment( ref ObjCount );
 		}
 		~In3D()
 		{
-			ObjCount--;
+			// Finalizers run on another thread, so both counts are atomic.
+			System.Threading.Interlocked.Decrement( ref ObjCount );
 		}
 
 		public void AddChild( In3D src )

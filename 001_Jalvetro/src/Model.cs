@@ -305,10 +305,10 @@ namespace Jalvetro{
 			if (textIndex > texts.Count - 1) {
 				for (string sLine = sr.ReadLine(); sLine != null; sLine = sr.ReadLine()) {
 					if (sLine == "") continue;
-					// A line holding only separators yields an empty token list, and indexing it
-					// throws.
 					if (sLine[0] == ';') continue;
 					texts = splitLineCSVStyle(sLine);
+					// A line holding only separators yields no token and is skipped as well.
+					if (texts.Count == 0) continue;
 					textIndex = 0;
 					re = texts[textIndex];
 					textIndex += subIndex;

@@ -55,8 +55,8 @@ namespace Jalvetro
 				// The step per call is rate times dT, so a rate of 0.5 goes from 1.0 to 0.0 in two
 				// seconds.
 				playVolume = CalcF.CloaseTo(playVolume, targetVol, volChange * dT);
-				updateVolume();
 			}
+			updateVolume();
 		}
 		
 		/// <summary>

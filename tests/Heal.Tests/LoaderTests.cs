@@ -7,7 +7,8 @@ using Xunit;
 namespace Heal.Tests
 {
 	/// <summary>
-	/// The text loaders, each fed a small file written to a temp folder.
+	/// The engine's file readers (the text loaders, the music player), each fed a small file
+	/// written to a temp folder.
 	/// </summary>
 	public class LoaderTests : IDisposable
 	{
@@ -51,7 +52,7 @@ namespace Heal.Tests
 		[Fact]
 		public void TextStreamSkipsEmptyAndSemicolonLines()
 		{
-			Assert.Equal(new[] { "a", "b" }, readAll(write("s.txt", "; a comment, with words\n\na\n;\nb\n")));
+			Assert.Equal(new[] { "a", "b" }, readAll(write("s.txt", "; a comment, with words\n\na\n;\n , \t\nb\n")));
 		}
 
 		[Fact]
@@ -117,8 +118,8 @@ namespace Heal.Tests
 				"BoneName Arm\n" +
 				"count: 2\n" +
 				"[translate] [time]\n" +
-				"0 0 0 0\n" +
-				"0.8 2 0 0\n" +
+				"0.2 0 0 0\n" +
+				"0.8 3 0 0\n" +
 				"[rotation] count: 2\n" +
 				"[time] [xyz]\n" +
 				"0 0 0 0\n" +
@@ -132,11 +133,30 @@ namespace Heal.Tests
 			float x, y, z;
 			a.CalcTrans(out x, out y, out z, "Arm", 0.4f);
 			Assert.Equal(1f, x, 4);
+			a.CalcTrans(out x, out y, out z, "Arm", 0.1f);// before the first key: that key is held
+			Assert.Equal(0f, x);
 			Quate q;
 			a.CalcQuat(out q, "Arm", 0.4f);
 			Vect3 p = q.ToMatrix4().TransformPoint(new Vect3(1, 0, 0));
 			Assert.Equal(p.X, p.Y, 4);
 			Assert.True(p.Y > 0);
+		}
+
+		[Fact]
+		public void MusicOfTheTrackPlayingJumpsToItsVolumeWhenTheFadeInRateIsNegative()
+		{
+			string path = write("m.mp3", "");
+			MusicPlayer.SetPlayVolume(1f);
+			MusicPlayer.Play(path, 1f, true, 0f, 0f);
+			var player = (Sce.PlayStation.Core.Audio.BgmPlayer)typeof(MusicPlayer).GetField("mainPlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			MusicPlayer.SetTargetPlayVolume(0f, 1f);
+			MusicPlayer.Update(0.5f);
+			Assert.Equal(0.5f, player.Volume, 4);
+			// As the combat scene asks each frame for its tier's track.
+			MusicPlayer.SetPlayState(-1f, path, 1f, true, 1f, -1f);
+			MusicPlayer.Update(0.1f);
+			Assert.Equal(1f, player.Volume);
+			MusicPlayer.Dispose();
 		}
 	}
 }

@@ -90,6 +90,19 @@ namespace Heal.Tests
 		}
 
 		[Fact]
+		public void CameraProjectionOffsetShiftsTheImageAtOnce()
+		{
+			Camera c = Camera.CreatePerspectiveCamera(960f / 544f, 60, 0.1f, 100, 960, 544);
+			c.SetPosLookAtUp(0, 0, 5, 0, 0, 0, 0, 1, 0);
+			float x, y;
+			c.TransWorldPosToScreen(out x, out y, 0, 0, 0);
+			Assert.Equal(480f, x, 3);
+			c.SetPorijectOffset(0.5f, 0, 0);// a quarter of the screen to the right
+			c.TransWorldPosToScreen(out x, out y, 0, 0, 0);
+			Assert.Equal(720f, x, 3);
+		}
+
+		[Fact]
 		public void LookAtPutsTargetOnMinusZ()
 		{
 			Vect3 v = Mat4.LookAt(new Vect3(4, 4, 4), new Vect3(0, 0.5f, 0), new Vect3(0, 1, 0)).TransformPoint(new Vect3(0, 0.5f, 0));
