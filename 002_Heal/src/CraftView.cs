@@ -197,8 +197,8 @@ namespace Heal
 						float shift = 1.0f * (float)System.Math.Sin(System.Math.PI*2.0*cursorBeatTime);
 						float lineW = Jalvetro.Writer.CalcLineWidth(name, 20, 20) + 8.0f + 2.0f * shift;
 						spriterRef.AddQuad(x - 4.0f - shift, y + 20.0f, 0.5f,
-						                   x + lineW, y + 20.0f, 0.5f,
-						                   x + lineW, y + 20.0f + 2,  0.5f,
+						                   x - 4.0f - shift + lineW, y + 20.0f, 0.5f,
+						                   x - 4.0f - shift + lineW, y + 20.0f + 2,  0.5f,
 						                   x - 4.0f - shift, y + 20.0f + 2, 0.5f,
 			                               280.0f, 290.0f,
 			                               280.0f, 290.0f,

@@ -328,7 +328,7 @@ namespace Heal {
                     actionPhase++;
                     actionTime = 0.5f;
                 }
-                if (action == ActionType.Skill && actionPhase == 1) {
+                else if (action == ActionType.Skill && actionPhase == 1) {
                     if (CastingSkill == Skill.SkillType.Heal) {
                         PaladinF tank = worldRef.TankRef;
                         for (int i = 0; i < 4; i++) {

@@ -848,6 +848,10 @@ namespace Heal
 						return true;
 					}
 					gameOverData.DrawWait += dT;
+					// While the wait runs, the captured texture is drawn full screen; the negative
+					// height flips it upright.
+					gameData.offscreenSpriter.Clear();
+					gameData.offscreenSpriter.AddRect(0, 0, 0.5f, 960, 544, 0, 544, 960, -544, 1, 1, 1, 1);
 					return false;
 				}else{
 					mainData.FadeOutAlpha = 0.0f;
@@ -904,9 +908,6 @@ namespace Heal
 			clearSpriteGame();
 			updateSpriteQuest();
 
-			// Once the wait starts, the captured texture is drawn full screen; the negative height
-			// flips it upright.
-			if (0 < gameOverData.DrawWait) gameData.offscreenSpriter.AddRect(0, 0, 0.5f, 960, 544, 0, 544, 960, -544, 1, 1, 1, 1);
 			
 			// シーン終了
 			if (4 <= gameOverData.SkitPhase)

@@ -58,8 +58,8 @@ namespace Heal
 				{
 					if ( enemies[ r, f ] == null )
 					{
-						// Enemy types are tried in list order, and the first successful roll takes
-						// the cell. Later types only get a chance when earlier rolls fail.
+						// Enemy types are tried in list order, and the first successful roll that
+						// fits takes the cell. Later types only get a chance when earlier ones fail.
 						for ( int i = 0; i < def.SpawnRatio.Count; i++ )
 						{
 							if ( tryGenerateEnemy( r, f, def.Enemies[i], EnemyDB.Params[ def.Enemies[i] ].Level, def.SpawnRatio[i] ) )
@@ -98,9 +98,7 @@ namespace Heal
 		{
 			if ( Jalvetro.Random.GetBool( ratio ) )
 			{
-				AddEnemy( eType, level, r, f );
-
-				return true;
+				return AddEnemy( eType, level, r, f );
 			}
 			else return false;
 		}
@@ -123,12 +121,12 @@ namespace Heal
 				// Orbs only land from rank 2 backward, never in the two front ranks.
 				r = Jalvetro.Random.GetInt( 2, RankCount-1 );
 
-				if ( enemies[r,f] != null )
+				if ( getRef(r,f) != null )
 				{
 				}
 				else
 				{
-					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Orb, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), FileToX(r,1) );
+					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Orb, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), RankToZ(r,1) );
 					worldRef.Solids.Add( floor );
 					enemies[r,f] = floor;
 				}
@@ -146,14 +144,14 @@ namespace Heal
 
 				// A taken cell makes the torch try one rank forward. Rank starts at 1, so r-1
 				// stays in range.
-				if ( enemies[r,f] != null ) r--;
+				if ( getRef(r,f) != null ) r--;
 
-				if ( enemies[r,f] != null )
+				if ( getRef(r,f) != null )
 				{
 				}
 				else
 				{
-					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Torch, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), FileToX(r,1) );
+					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Torch, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), RankToZ(r,1) );
 					worldRef.Solids.Add( floor );
 					enemies[r,f] = floor;
 				}
@@ -170,14 +168,14 @@ namespace Heal
 
 				r = Jalvetro.Random.GetInt( 1, RankCount-1 );
 
-				if ( enemies[r,f] != null ) r--;
+				if ( getRef(r,f) != null ) r--;
 
-				if ( enemies[r,f] != null )
+				if ( getRef(r,f) != null )
 				{
 				}
 				else
 				{
-					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Bandage, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), FileToX(r,1) );
+					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, ItemType.Bandage, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), RankToZ(r,1) );
 					worldRef.Solids.Add( floor );
 					enemies[r,f] = floor;
 				}
@@ -193,17 +191,17 @@ namespace Heal
 
 				r = Jalvetro.Random.GetInt( 1, RankCount-1 );
 
-				if ( enemies[r,f] != null )
+				if ( getRef(r,f) != null )
 				{
 				}
 				else
 				{
 					ItemType it = ItemType.HealthPotionS;
 
-					// Draws one of 15 values. Materials take 10 of them: Wood 3, Cloth 3, Metal 2,
+					// Draws one of 16 values. Materials take 10 of them: Wood 3, Cloth 3, Metal 2,
 					// Oil 2. Each consumable, including the default small health potion, takes
 					// one.
-					int rr = Jalvetro.Random.GetInt( 0, 14 );
+					int rr = Jalvetro.Random.GetInt( 0, 15 );
 
 					if ( rr == 0 ) it = ItemType.Torch;
 					if ( rr == 1 ) it = ItemType.Bandage;
@@ -222,11 +220,11 @@ namespace Heal
 					if ( rr == 13 ) it = ItemType.Oil;
 					if ( rr == 14 ) it = ItemType.Oil;
 
-					// Torch3 only comes from the Torch draw, with a 20% chance, so about 1 in 75
+					// Torch3 only comes from the Torch draw, with a 20% chance, so 1 in 80
 					// overall.
 					if ( rr == 0 && Jalvetro.Random.GetBool( 0.2f ) ) it = ItemType.Torch3;
 
-					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, it, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), FileToX(r,1) );
+					floor = new ItemOnFloor( worldRef.ObjRoot, worldRef, it, FileToX(f,1), 0f, RankToZ(r,1), r, f, FileToX(f,1), RankToZ(r,1) );
 					worldRef.Solids.Add( floor );
 					enemies[r,f] = floor;
 				}

@@ -124,8 +124,8 @@ namespace Heal
 			if( pp != ppAtLast )
 			{
 				// Counts up by a third of the score per second, at least 1 per frame; e.g. score
-				// 300 at dT 0.016 gives 1.6, truncated to 1.
-				int increase = System.Math.Max( 1, (int)(score * dT / 3) );
+				// 300 at dT 0.016 gives 1.6, rounded up to 2.
+				int increase = System.Math.Max( 1, (int)System.Math.Ceiling(score * dT / 3) );
 				pp = System.Math.Min( ppAtLast, pp + increase );
 				
 				// scoreLeft drops by the same step so the remaining score and the PP total move

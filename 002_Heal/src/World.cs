@@ -634,7 +634,7 @@ namespace Heal
             if (CaptureTime < 0.0f)
             {
                 Revolver.CaptureItem();
-                CaptureTime += dT;
+                CaptureTime += 1.0f;
             }
 
             // Clear is checked only outside the tank's attack phases 5 and 6, so a tier never ends

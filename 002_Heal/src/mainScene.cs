@@ -222,7 +222,7 @@ namespace Heal
 			foreach(HasModel o in world.Solids)
 			{
                 Model m = o.ModelRef;
-				Vect3 l = world.HealerRef.Mat.Inverse().TransformVector(world.lightDir);
+				Vect3 l = o.Mat.Inverse().TransformVector(world.lightDir);
 				// Solids fade by depth behind the healer. Past healer Z minus LightAtt0LengthObj,
 				// brightness drops linearly over LightAtt1LengthObj and is clamped at 0, and fully
 				// dark objects are skipped. For example, with att1 4 and an object 2 past the

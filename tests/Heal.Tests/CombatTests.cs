@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Heal.Tests
@@ -163,6 +164,59 @@ namespace Heal.Tests
 			Assert.Equal(saved, world.ToString());
 			Assert.Equal(3, world.Tier);
 			Assert.True(world.ItemSlots[wall].Exists);
+		}
+
+		/// <summary>Makes the world's tier one of the test's own and fills a fresh grid by it.</summary>
+		static RankFile GenerateTier(World world, TierDef def, params EnemyType[] before)
+		{
+			TierDB.Defs.Add(def);
+			world.Tier = TierDB.Defs.Count - 1;
+			RankFile grid = new RankFile(world);
+			foreach (EnemyType e in before) Assert.True(grid.AddEnemy(e, 1, 2, 0));
+			grid.GenerateByTierDef();
+			return grid;
+		}
+
+		[Fact]
+		public void ARolledEnemyThatDoesNotFitLeavesTheCellToTheNextType()
+		{
+			var game = new GameDriver();
+			World world = game.StartNewGame();
+			TierDef def = new TierDef { LastTier = true };
+			def.Enemies.AddRange(new[] { EnemyType.Gryphon, EnemyType.GreenSlime });
+			def.SpawnRatio.AddRange(new[] { 1f, 1f });
+			RankFile grid = GenerateTier(world, def);
+			for (int r = 0; r < RankFile.RankCount; r++)
+				for (int f = 0; f < RankFile.FileCount; f++)
+					Assert.False(grid.IsAreaEmpty(r, f, 1, 1));
+		}
+
+		[Fact]
+		public void FloorItemsTakeFreeCellsOnlyStandAtTheirPostsAndIncludeSmallPotions()
+		{
+			var game = new GameDriver();
+			World world = game.StartNewGame();
+			var kinds = new System.Collections.Generic.HashSet<ItemType>();
+			for (int i = 0; i < 400; i++)
+			{
+				int solids = world.Solids.Count;
+				GenerateTier(world, new TierDef());
+				foreach (ItemOnFloor item in world.Solids.GetRange(solids, world.Solids.Count - solids).OfType<ItemOnFloor>())
+				{
+					kinds.Add(item.IType);
+					Assert.Equal(item.Trans.Z, GameDriver.Field<float>(item, "postZ"));
+				}
+			}
+			Assert.Contains(ItemType.HealthPotionS, kinds);
+
+			// A gryphon anchored at rank 2, file 0 covers ranks 2 to 4 and files 0 to 2.
+			for (int i = 0; i < 30; i++)
+			{
+				int solids = world.Solids.Count;
+				GenerateTier(world, new TierDef(), EnemyType.Gryphon);
+				foreach (ItemOnFloor item in world.Solids.GetRange(solids, world.Solids.Count - solids).OfType<ItemOnFloor>())
+					Assert.False(GameDriver.Field<int>(item, "rank") >= 2 && GameDriver.Field<int>(item, "rank") <= 4 && GameDriver.Field<int>(item, "file") <= 2);
+			}
 		}
 
 		[Fact]
