@@ -196,27 +196,25 @@ namespace Heal.Tests
 		{
 			var game = new GameDriver();
 			World world = game.StartNewGame();
-			var kinds = new System.Collections.Generic.HashSet<ItemType>();
-			for (int i = 0; i < 400; i++)
+			ItemOnFloor[] itemsOfATier(params EnemyType[] before)
 			{
 				int solids = world.Solids.Count;
-				GenerateTier(world, new TierDef());
-				foreach (ItemOnFloor item in world.Solids.GetRange(solids, world.Solids.Count - solids).OfType<ItemOnFloor>())
+				GenerateTier(world, new TierDef(), before);
+				return world.Solids.Skip(solids).OfType<ItemOnFloor>().ToArray();
+			}
+			var kinds = new System.Collections.Generic.HashSet<ItemType>();
+			for (int i = 0; i < 400; i++)
+				foreach (ItemOnFloor item in itemsOfATier())
 				{
 					kinds.Add(item.IType);
 					Assert.Equal(item.Trans.Z, GameDriver.Field<float>(item, "postZ"));
 				}
-			}
 			Assert.Contains(ItemType.HealthPotionS, kinds);
 
 			// A gryphon anchored at rank 2, file 0 covers ranks 2 to 4 and files 0 to 2.
 			for (int i = 0; i < 30; i++)
-			{
-				int solids = world.Solids.Count;
-				GenerateTier(world, new TierDef(), EnemyType.Gryphon);
-				foreach (ItemOnFloor item in world.Solids.GetRange(solids, world.Solids.Count - solids).OfType<ItemOnFloor>())
+				foreach (ItemOnFloor item in itemsOfATier(EnemyType.Gryphon))
 					Assert.False(GameDriver.Field<int>(item, "rank") >= 2 && GameDriver.Field<int>(item, "rank") <= 4 && GameDriver.Field<int>(item, "file") <= 2);
-			}
 		}
 
 		[Fact]
